@@ -110,7 +110,7 @@ namespace AsyncDirectXTreeView
             try
             {
                 PublishStatus("Enumerating Logical Drives...");
-                string dispName;
+                string dispName = null;
                 int iconIndex;               
                 string xpPath = System.Environment.SpecialFolder.Desktop.ToString();              
                 // mctlImageLists is created in Load, so calling this before Load throws here and
@@ -125,7 +125,7 @@ namespace AsyncDirectXTreeView
                 string[] drives = System.IO.Directory.GetLogicalDrives(); 
                 foreach (string drive in drives)
                 {
-                    iconIndex = mctlImageLists.GetDriveIcon(drive, out dispName);
+                    iconIndex = mctlImageLists.GetDriveIcon(drive, ref dispName);
                     TreeNode driveNode = new TreeNode(dispName, iconIndex, iconIndex);                  
                     driveNode.Tag = drive;
                     driveNode.Nodes.Add("-"); // forces drive node to contain a +
