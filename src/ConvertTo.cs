@@ -15,7 +15,7 @@ namespace AsyncDirectXTreeView
 
 		public static IconSize IconSize(object value)
 		{
-			// Numeric text such as "3" is accepted even when no single member has that value.
+			// Numeric text such as "5" is accepted even when no single member has that value.
 			return (IconSize) Enum.Parse(typeof (IconSize), value.ToString(), true);
 		}
 

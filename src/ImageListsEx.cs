@@ -16,7 +16,7 @@ namespace AsyncDirectXTreeView
 	{
 		Small    = 1,
 		Large    = 2,
-		Multiple = 4,
+		Multiple = Small | Large,
 	}
 
 	/// <summary>

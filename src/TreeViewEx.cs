@@ -33,6 +33,10 @@ namespace AsyncDirectXTreeView
         // non-serializable, for the life of the control instance.
         private ImageListsEx mctlImageLists = null;
 
+        // the platform's directory separator: it joins the rebuilt paths, and a doubled one (after
+        // a drive such as "C:\" or "/") is collapsed, so the paths match DirectoryInfo.FullName.
+        private static readonly string msSeparator = Path.DirectorySeparatorChar.ToString();
+
         #endregion
 
         #region Private Data Members
@@ -154,7 +158,7 @@ namespace AsyncDirectXTreeView
                 // and the join gives "C:\\Windows". Replace then collapses this to "C:\Windows".
                 string[] directories = parentNode.FullPath.Split('\\');
                 directories.SetValue(parentNode.Tag.ToString(), 0);
-                DirectoryInfo parentDir = new DirectoryInfo(string.Join("\\", directories).Replace(@"\\", @"\"));
+                DirectoryInfo parentDir = new DirectoryInfo(string.Join(msSeparator, directories).Replace(msSeparator + msSeparator, msSeparator));
 
                 // enumerates child directories
                 foreach (DirectoryInfo childDir in parentDir.GetDirectories())
@@ -320,10 +324,10 @@ namespace AsyncDirectXTreeView
             // gives the parent "C:\Windows". A root node gives an empty parent.
             string[] splitPath = treeNode.FullPath.Split('\\');
             splitPath.SetValue(treeNode.Tag.ToString(), 0);        
-            string path = string.Join("\\", splitPath).Replace(@"\\",@"\");
+            string path = string.Join(msSeparator, splitPath).Replace(msSeparator + msSeparator, msSeparator);
 
             splitPath.SetValue("", splitPath.Length - 1);            
-            string parent = string.Join("\\", splitPath).Replace(@"\\",@"\");
+            string parent = string.Join(msSeparator, splitPath).Replace(msSeparator + msSeparator, msSeparator);
             if (parent.Length > 0)
                 parent = parent.Substring(0, parent.Length - 1);
 
