@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -10,28 +11,22 @@ namespace AsyncDirectXTreeView.Tests
 		[Fact]
 		public void TheWindowOpensWithTheDesktopAndEachDriveReady()
 		{
-			using (var errors = new ErrorDialogs())
-			using (var form = new DemoForm())
+			using (var window = new Window())
 			{
-				form.Show();
-				Application.DoEvents();
-				Assert.Equal(new string[0], errors.Messages);
-
-				var title = typeof (DemoForm).Assembly.GetCustomAttribute<AssemblyTitleAttribute>().Title;
-				Assert.Equal(title, form.Text);
-
-				var tree   = (TreeView) form.Controls.Find("ctlTreeView", true)[0];
-				var status = (StatusStrip) form.Controls.Find("ctlStatusStrip", true)[0];
+				var title  = typeof (DemoForm).Assembly.GetCustomAttribute<AssemblyTitleAttribute>().Title;
+				var nodes  = window.Tree.Nodes;
 				var drives = Directory.GetLogicalDrives();
 
-				Assert.Equal(1 + drives.Length, tree.Nodes.Count);
-				Assert.Equal("Desktop", tree.Nodes[0].Text);
+				Assert.Equal(title, window.Form.Text);
+				Assert.Equal(1 + drives.Length, nodes.Count);
+				Assert.Equal("Desktop", nodes[0].Text);
 				for (int i = 0; i < drives.Length; i++)
-					Assert.Equal(drives[i], tree.Nodes[1 + i].Tag);
-				foreach (TreeNode node in tree.Nodes)
-					Assert.InRange(node.ImageIndex, 0, tree.ImageList.Images.Count - 1);
-				Assert.Equal("Ready.", status.Items["staStatus"].Text);
-				Assert.Empty(errors.Messages);
+					Assert.Equal(drives[i], nodes[1 + i].Tag);
+				Assert.Contains(nodes.Cast<TreeNode>(), n => n.Text == "/" && (string) n.Tag == "/");
+				foreach (TreeNode node in nodes)
+					Assert.InRange(node.ImageIndex, 0, window.Tree.ImageList.Images.Count - 1);
+				Assert.Equal("Ready.", window.Status);
+				Assert.Empty(window.Errors.Messages);
 			}
 		}
 	}
