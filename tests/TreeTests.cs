@@ -10,11 +10,6 @@ namespace AsyncDirectXTreeView.Tests
 {
 	public class TreeTests
 	{
-		private static TreeNode Child(TreeNode parent, string text)
-		{
-			return parent.Nodes.Cast<TreeNode>().Single(n => n.Text == text);
-		}
-
 		[Fact]
 		public void ExpandingAFolderListsItsSubfoldersThenItsFilesOnce()
 		{
@@ -36,14 +31,14 @@ namespace AsyncDirectXTreeView.Tests
 				var names = folder.Nodes.Cast<TreeNode>().Select(n => n.Text).ToList();
 				Assert.Equal(new[] {"empty", "full"}, names.Take(2).OrderBy(n => n));
 				Assert.Equal(new[] {"a.txt", "b.log"}, names.Skip(2).OrderBy(n => n));
-				var full = Child(folder, "full");
+				var full = Window.Child(folder, "full");
 				Assert.Equal("-", full.Nodes[0].Text);
-				Assert.Empty(Child(folder, "empty").Nodes);
+				Assert.Empty(Window.Child(folder, "empty").Nodes);
 				Assert.NotEqual(full.ImageIndex, full.SelectedImageIndex);
 				foreach (TreeNode node in folder.Nodes)
 					Assert.InRange(node.ImageIndex, 0, window.Tree.ImageList.Images.Count - 1);
-				Assert.True(Child(folder, "a.txt").Checked);
-				Assert.False(Child(folder, "b.log").Checked);
+				Assert.True(Window.Child(folder, "a.txt").Checked);
+				Assert.False(Window.Child(folder, "b.log").Checked);
 				Assert.StartsWith("Enumerating \"", window.Statuses.First());
 				Assert.Contains("Adding \"a.txt\"...", window.Statuses);
 				Assert.Equal("Ready.", window.Statuses.Last());
@@ -58,7 +53,7 @@ namespace AsyncDirectXTreeView.Tests
 
 				full.Checked = true;
 				full.Expand();
-				Assert.True(Child(full, "inner.txt").Checked);
+				Assert.True(Window.Child(full, "inner.txt").Checked);
 				Assert.Empty(window.Errors.Messages);
 			}
 		}
@@ -72,13 +67,13 @@ namespace AsyncDirectXTreeView.Tests
 				File.WriteAllText(Path.Combine(window.Folder, "b.txt"), "");
 				var folder     = window.Reach(window.Folder);
 				folder.Expand();
-				var a          = Child(folder, "a.txt");
+				var a          = Window.Child(folder, "a.txt");
 				var selections = window.Explorer.Selections;
 				var aPath      = Path.Combine(window.Folder, "a.txt");
 				var bPath      = Path.Combine(window.Folder, "b.txt");
 
 				folder.Checked = true;
-				Assert.True(a.Checked && Child(folder, "b.txt").Checked);
+				Assert.True(a.Checked && Window.Child(folder, "b.txt").Checked);
 				Assert.Equal(new[] {aPath, bPath, @"C:\Windows\addins"}, selections.OrderBy(p => p, StringComparer.Ordinal));
 
 				a.Checked = false;

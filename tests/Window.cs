@@ -35,6 +35,11 @@ namespace AsyncDirectXTreeView.Tests
 		public TreeView   Tree     { get { return Find<TreeView>("ctlTreeView"); } }
 		public string     Status   { get { return Find<StatusStrip>("ctlStatusStrip").Items["staStatus"].Text; } }
 
+		public static TreeNode Child(TreeNode parent, string text)
+		{
+			return parent.Nodes.Cast<TreeNode>().Single(n => n.Text == text);
+		}
+
 		/// <summary>Expands each folder from "/" down to path and returns path's node.</summary>
 		public TreeNode Reach(string path)
 		{
@@ -43,7 +48,7 @@ namespace AsyncDirectXTreeView.Tests
 			foreach (var name in path.Split(new[] {'/'}, StringSplitOptions.RemoveEmptyEntries))
 			{
 				node.Expand();
-				node = node.Nodes.Cast<TreeNode>().First(n => n.Text == name);
+				node = Child(node, name);
 			}
 			return node;
 		}
