@@ -346,7 +346,8 @@ namespace AsyncDirectXTreeView
 			{
 				if (m.Msg == WM_SYSCOMMAND)
 				{
-					int size = m.WParam.ToInt32();
+					// the low four bits of the command are the system's own.
+					int size = m.WParam.ToInt32() & 0xFFF0;
 
 					if (size == SC_RESTORE || size == SC_MAXIMIZE ||
 						size == SC_MINIMIZE)

@@ -41,7 +41,9 @@ namespace AsyncDirectXTreeView
                 gfx.FillRectangle(moFillBrush, 0, 0, targetBmp.Width, targetBmp.Height);
             }
 
-            // show the result on the target     
+            // show the result on the target, releasing the previous snapshot
+            if (target.BackgroundImage != null)
+                target.BackgroundImage.Dispose();
             target.BackgroundImage = targetBmp;
             target.Visible = true;
             Application.DoEvents();

@@ -208,7 +208,7 @@ namespace AsyncDirectXTreeView
 
 			IntPtr result = Shell32.SHGetFileInfo(name, Shell32.FILE_ATTRIBUTE_NORMAL, ref mshFileInfo, (uint) Marshal.SizeOf(mshFileInfo), attrib);
 
-			return GetIconIndex(iconSize, result);
+			return GetIconIndex(iconSize, result, overlay);
 		}
 
 		private int GetFolderIcon(IconSize iconSize, string name, FolderState state)
@@ -224,13 +224,13 @@ namespace AsyncDirectXTreeView
 			return GetIconIndex(iconSize, result);
 		}
 
-		private int GetIconIndex(IconSize iconSize, IntPtr result)
+		private int GetIconIndex(IconSize iconSize, IntPtr result, bool overlay = false)
 		{
 			if (!result.Equals(IntPtr.Zero))
 			{
-				// The key comes from the system icon index. Items sharing an icon reuse one image
-				// list entry.
-				string key = "x" + mshFileInfo.iIcon;
+				// The key comes from the system icon index and the link overlay, which the index
+				// leaves out. Items sharing an icon reuse one image list entry.
+				string key = "x" + mshFileInfo.iIcon + (overlay ? "o" : "");
 
 				switch (iconSize)
 				{

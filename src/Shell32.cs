@@ -46,7 +46,7 @@ namespace AsyncDirectXTreeView
 		public struct SHFILEINFO
 		{
 			public IntPtr hIcon;
-			public IntPtr iIcon;
+			public int    iIcon;
 			public uint   dwAttributes;
 			/// <summary>
 			/// 260 characters is the fixed native path buffer. The display name is cut there.

@@ -321,14 +321,15 @@ namespace AsyncDirectXTreeView
             if (treeNode.Text == "-") { return; }
 
             // For "C:\Windows\System32", blanking the last segment and trimming one character
-            // gives the parent "C:\Windows". A root node gives an empty parent.
+            // gives the parent "C:\Windows". A drive's child keeps the drive's own path, such as
+            // "C:\", as its parent. A root node gives an empty parent.
             string[] splitPath = treeNode.FullPath.Split('\\');
             splitPath.SetValue(treeNode.Tag.ToString(), 0);        
             string path = string.Join(msSeparator, splitPath).Replace(msSeparator + msSeparator, msSeparator);
 
             splitPath.SetValue("", splitPath.Length - 1);            
             string parent = string.Join(msSeparator, splitPath).Replace(msSeparator + msSeparator, msSeparator);
-            if (parent.Length > 0)
+            if (parent.Length > 0 && parent != treeNode.Tag.ToString())
                 parent = parent.Substring(0, parent.Length - 1);
 
             // A checked path is added once and its parent's entry is dropped. Unchecking a node

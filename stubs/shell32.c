@@ -1,6 +1,6 @@
 /*
  * Stand-in for Windows' shell32.dll under Mono on Linux (built into libshell32.so).
- * It holds only SHGetFileInfo, filling SHFILEINFO as Shell32.cs declares it. Every icon is a
+ * It holds only SHGetFileInfo, filling SHFILEINFO as Windows lays it out. Every icon is a
  * blank placeholder: a libgdiplus bitmap handed out as an HICON, which Icon.FromHandle accepts
  * under Mono. iIcon gives one index per kind of picture: closed folder, open folder, and one per
  * file extension.
@@ -21,7 +21,7 @@
 typedef struct
 {
 	void     *hIcon;
-	intptr_t  iIcon;
+	int32_t   iIcon;
 	uint32_t  dwAttributes;
 	char      szDisplayName[260];
 	char      szTypeName[80];
@@ -48,7 +48,7 @@ static const char *LastSegment(const char *path)
 	return segment;
 }
 
-static intptr_t ExtensionIndex(const char *path)
+static int32_t ExtensionIndex(const char *path)
 {
 	const char *dot       = strrchr(LastSegment(path), '.');
 	const char *extension = dot ? dot : "";

@@ -19,6 +19,7 @@ namespace AsyncDirectXTreeView.Tests
 				Assert.NotEqual(text, both.GetFileIcon("c.log", false));
 				Assert.Equal(2, both.SmallImageList.Images.Count);
 				Assert.Equal(2, both.LargeImageList.Images.Count);
+				Assert.NotEqual(text, both.GetFileIcon("a.txt", true));
 
 				small.GetFileIcon("a.txt", false);
 				Assert.Equal(1, small.SmallImageList.Images.Count);

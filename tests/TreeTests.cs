@@ -82,6 +82,13 @@ namespace AsyncDirectXTreeView.Tests
 				a.Checked = true;
 				Assert.Equal(new[] {aPath, bPath, @"C:\Windows\addins"}, selections.OrderBy(p => p, StringComparer.Ordinal));
 				Assert.Equal("Ready.", window.Status);
+
+				var root = window.Tree.Nodes.Cast<TreeNode>().First(n => n.Text == "/");
+				root.Checked = true;
+				Assert.DoesNotContain("/", selections);
+				Window.Child(root, window.Folder.Split('/')[1]).Checked = false;
+				Assert.Contains("/", selections);
+				Assert.DoesNotContain("", selections);
 			}
 		}
 
