@@ -83,7 +83,7 @@ namespace AsyncDirectXTreeView.Tests
 				Assert.Equal(new[] {aPath, bPath, @"C:\Windows\addins"}, selections.OrderBy(p => p, StringComparer.Ordinal));
 				Assert.Equal("Ready.", window.Status);
 
-				var root = window.Tree.Nodes.Cast<TreeNode>().First(n => n.Text == "/");
+				var root = window.Reach("/");
 				root.Checked = true;
 				Assert.DoesNotContain("/", selections);
 				Window.Child(root, window.Folder.Split('/')[1]).Checked = false;
