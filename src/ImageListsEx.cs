@@ -74,7 +74,7 @@ namespace AsyncDirectXTreeView
 		}
 
 		// helpers ------------------------------------
-		private bool SizeEixits(IconSize iconSize)
+		private bool SizeExists(IconSize iconSize)
 		{
 			// True only when every bit of the requested size is set in the configured size. For
 			// example, a configured value of 3 (Small | Large) enables both 1 and 2.
@@ -147,10 +147,10 @@ namespace AsyncDirectXTreeView
 		/// </summary>
 		public int GetDriveIcon(string name, ref string display)
 		{
-			if (SizeEixits(IconSize.Large))
+			if (SizeExists(IconSize.Large))
 				GetDriveIcon(IconSize.Large, name, ref display);
 
-			if (SizeEixits(IconSize.Small))
+			if (SizeExists(IconSize.Small))
 				GetDriveIcon(IconSize.Small, name, ref display);
 
 			return miIconIndex;
@@ -158,10 +158,10 @@ namespace AsyncDirectXTreeView
 
 		public int GetFileIcon(string name, bool overlay)
 		{
-			if (SizeEixits(IconSize.Large))
+			if (SizeExists(IconSize.Large))
 				GetFileIcon(IconSize.Large, name, overlay);
 
-			if (SizeEixits(IconSize.Small))
+			if (SizeExists(IconSize.Small))
 				GetFileIcon(IconSize.Small, name, overlay);
 
 			return miIconIndex;
@@ -169,10 +169,10 @@ namespace AsyncDirectXTreeView
 
 		public int GetFolderIcon(string name, FolderState state)
 		{
-			if (SizeEixits(IconSize.Large))
+			if (SizeExists(IconSize.Large))
 				GetFolderIcon(IconSize.Large, name, state);
 
-			if (SizeEixits(IconSize.Small))
+			if (SizeExists(IconSize.Small))
 				GetFolderIcon(IconSize.Small, name, state);
 
 			return miIconIndex;
