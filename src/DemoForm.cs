@@ -347,10 +347,10 @@ namespace AsyncDirectXTreeView
 				if (m.Msg == WM_SYSCOMMAND)
 				{
 					// the low four bits of the command are the system's own.
-					int size = m.WParam.ToInt32() & 0xFFF0;
+					int command = m.WParam.ToInt32() & 0xFFF0;
 
-					if (size == SC_RESTORE || size == SC_MAXIMIZE ||
-						size == SC_MINIMIZE)
+					if (command == SC_RESTORE || command == SC_MAXIMIZE ||
+						command == SC_MINIMIZE)
 						return;
 				}
 				else if (m.Msg == WM_NCLBUTTONDBLCLK)
