@@ -116,11 +116,11 @@ namespace AsyncDirectXTreeView
                 PublishStatus("Enumerating Logical Drives...");
                 string dispName = null;
                 int iconIndex;               
-                string xpPath = System.Environment.SpecialFolder.Desktop.ToString();              
+                string desktopName = System.Environment.SpecialFolder.Desktop.ToString();              
                 // mctlImageLists is created in Load, so calling this before Load throws here and
                 // the error is published. Each call adds another set of root nodes.
                 iconIndex = mctlImageLists.GetFileIcon(string.Format("{0}\\desktop.ico", Application.StartupPath), false);
-                TreeNode desktopNode = new TreeNode(xpPath, iconIndex, iconIndex);                          
+                TreeNode desktopNode = new TreeNode(desktopName, iconIndex, iconIndex);                          
                 desktopNode.Tag = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
                 desktopNode.Nodes.Add("-"); // forces desktop node to contain a +
                 ctlTreeView.Nodes.Add(desktopNode);   
@@ -164,8 +164,8 @@ namespace AsyncDirectXTreeView
                 foreach (DirectoryInfo childDir in parentDir.GetDirectories())
                 {
                     int iconIndex  = mctlImageLists.GetFolderIcon(childDir.Name, FolderState.Closed);
-                    int iconIndex2 = mctlImageLists.GetFolderIcon(childDir.Name, FolderState.Open);
-                    TreeNode childNode = new TreeNode(childDir.Name, iconIndex, iconIndex2);
+                    int openIconIndex = mctlImageLists.GetFolderIcon(childDir.Name, FolderState.Open);
+                    TreeNode childNode = new TreeNode(childDir.Name, iconIndex, openIconIndex);
                     // The wait cursor is up, so AfterCheck ignores this. AddTreeNode records the
                     // checked children in the selections.
                     childNode.Checked = parentNode.Checked || this.SelectionExists(childDir.FullName);
